@@ -30,10 +30,10 @@ namespace JalviNo
         public PRINOVIO_Live.Live live;
         private static int fulllive = 0;
         //表示全屏录制状态
-        private static string path = AppDomain.CurrentDomain.BaseDirectory.Substring(0, AppDomain.CurrentDomain.BaseDirectory.LastIndexOf("\\"));
-        public static string exeFileName = path.Substring(0, path.LastIndexOf("\\")) + "\\";
+        private static string path = AppDomain.CurrentDomain.BaseDirectory.Substring(0, AppDomain.CurrentDomain.BaseDirectory.LastIndexOf(Path.DirectorySeparatorChar));
+        public static string exeFileName = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar;
         public bool lz = false;
-        public static string urlimg = Application.StartupPath + "\\img\\";
+        public static string urlimg = Application.StartupPath + Path.DirectorySeparatorChar + "img" + Path.DirectorySeparatorChar;
         public string roomid;
 
         public Regionals()
