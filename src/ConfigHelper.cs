@@ -7,7 +7,7 @@ namespace PRINOVIO_ToolCom
     //config.ini 读写，位于程序目录
     public class ConfigHelper
     {
-        private static string file = AppDomain.CurrentDomain.BaseDirectory + "config.ini";
+        private static string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config.ini");
 
         public static string GetAppSettings(string key, string section)
         {

@@ -215,7 +215,7 @@ namespace JalviNo
 
         private void LandLive_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Application.Exit();
+            if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
         }
 
         private void textBox1_Enter(object sender, EventArgs e)
