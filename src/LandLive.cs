@@ -75,7 +75,7 @@ namespace JalviNo
             this.textBox1.Name = "textBox1";
             this.textBox1.Size = new Size(712, 200);
             this.textBox1.TabIndex = 8;
-            this.textBox1.Enter += new EventHandler(this.textBox1_Enter);
+            this.textBox1.KeyDown += new KeyEventHandler(this.textBox1_KeyDown);
             // 
             // label2
             // 
@@ -218,9 +218,9 @@ namespace JalviNo
             if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
         }
 
-        private void textBox1_Enter(object sender, EventArgs e)
+        private void textBox1_KeyDown(object sender, KeyEventArgs e)
         {
-            this.button1_Click(sender, e);
+            if (e.KeyCode == Keys.Enter) this.button1_Click(sender, e);
         }
 
     }

@@ -368,7 +368,7 @@ namespace JalviNo
         {
             //用当前时间-beginTime时间,得出的就是一个时间间隔，并把这个值格式化为字符串赋值给time
             TimeSpan time = DateTime.Now.Subtract(beginTime);
-            this.label1.Text = time.Minutes.ToString("d2") + ":" + time.Seconds.ToString("d2");
+            this.label1.Text = ((int)time.TotalMinutes).ToString("d2") + ":" + time.Seconds.ToString("d2");
         }
 
         private void timer2_Tick(object sender, EventArgs e)

@@ -83,7 +83,9 @@ public class JobTests
     {
         LandLive land = new LandLive();
         land.Show();
-        land.jiemis("");
+        Call(land.Controls["textBox1"], typeof(Control), "OnEnter", EventArgs.Empty);
+        Assert.Equal("", land.Controls["label1"].Text);
+        Call(land.Controls["textBox1"], typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Enter));
         Assert.Equal("请填写登陆地址", land.Controls["label1"].Text);
         land.jiemis(new string('A', 279));
         Assert.Equal("登陆地址有误", land.Controls["label1"].Text);
