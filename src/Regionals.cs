@@ -338,7 +338,7 @@ namespace JalviNo
             }
             //*************在没有确定有课程的直播时，直接进行的课程的全屏录制********
             string cmd = null;
-            if (roomid==null)
+            if (roomid==null || roomid=="-1")
             {
                 roomid = "-1";
                 cmd = FfmpegEXE.Fulllive(Location.X + 9

@@ -131,6 +131,11 @@ public class JobTests
         Thread.Sleep(3000);
         Call(regionals, typeof(Regionals), "pictureBox6_Click", null, EventArgs.Empty);
         Assert.True(new FileInfo(flv).Length > 0);
+        string second = dir + (Directory.GetFiles(dir).Length + 1) + ".flv";
+        regionals.zhibo();
+        Thread.Sleep(2000);
+        Call(regionals, typeof(Regionals), "pictureBox6_Click", null, EventArgs.Empty);
+        Assert.True(File.Exists(second));
         Call(regionals, typeof(Regionals), "pictureBox7_Click", null, EventArgs.Empty);
         Assert.True(regionals.IsDisposed);
         Assert.True(Opened<Desktop>().Visible);
