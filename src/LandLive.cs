@@ -121,42 +121,41 @@ namespace JalviNo
         public bool yinpinshebei;
         private void button1_Click(object sender, EventArgs e)
         {
-            string cts = textBox1.Text.Trim();
-            this.jiemis(cts);
+            this.jiemis(textBox1.Text.Trim());
 
         }
-        public void jiemis(string cts)
+        public void jiemis(string ciphertext)
         {
-            if (!cts.Equals(""))
+            if (!ciphertext.Equals(""))
             {
 
-                if (cts.Length >= 280)
+                if (ciphertext.Length >= 280)
                 {
                     try
                     {
 
-                        string cta = "";
-                        string ctb = "";
-                        string ctc = "";
-                        string ctd = "";
-                        string ctf = "";
-                        string ctg = "";
-                        string cti = DESEncrypt.Decrypt(cts, "DES_KEY_PLACEHOLDER");
-                        string[] cta1 = cti.Split('|');
-                        string[] ctbj = new string[cta1.Length];
-                        for (int i = 0; i < cta1.Length; i++)
+                        string starttime = "";
+                        string teacher = "";
+                        string bookname = "";
+                        string lzs = "";
+                        string roomid = "";
+                        string userid = "";
+                        string plaintext = DESEncrypt.Decrypt(ciphertext, "DES_KEY_PLACEHOLDER");
+                        string[] fields = plaintext.Split('|');
+                        string[] obj = new string[fields.Length];
+                        for (int i = 0; i < fields.Length; i++)
                         {
-                            ctf = ctbj[0];
-                            ctg = ctbj[1];
-                            ctbj[i] = cta1[i];
-                            ConfigHelper.SetValue("ffmpeg", "http", cta1[8]);
-                            ConfigHelper.SetValue("ffmpeg", "rtmp", cta1[4]);
-                            ctb = cta1[2];
-                            cta = cta1[5];
-                            ctc = cta1[7];
-                            if (cta1[6] == "1")
+                            roomid = obj[0];
+                            userid = obj[1];
+                            obj[i] = fields[i];
+                            ConfigHelper.SetValue("ffmpeg", "http", fields[8]);
+                            ConfigHelper.SetValue("ffmpeg", "rtmp", fields[4]);
+                            teacher = fields[2];
+                            starttime = fields[5];
+                            bookname = fields[7];
+                            if (fields[6] == "1")
                             {
-                                ctd = "是";
+                                lzs = "是";
                                 //是否为录制
                                 live.lz = true;
                                 regionals.lz = true;
@@ -165,19 +164,19 @@ namespace JalviNo
                         ConfigHelper.SetValue("ffmpeg", "rtmp", ConfigHelper.GetAppSettings("rtmp", "ffmpeg") + "/");
                         this.Hide();
                         live.yinpinshebei = this.yinpinshebei;
-                        live.obj = ctbj;
+                        live.obj = obj;
                         //课表name
-                        live.bookname = ctc;
+                        live.bookname = bookname;
                         //登陆教师
-                        live.teacher = ctb;
+                        live.teacher = teacher;
                         //开课时间
-                        live.starttime = cta;
+                        live.starttime = starttime;
                         //部门编号
-                        live.userid = ctg;
+                        live.userid = userid;
                         //课码
-                        live.roomid = ctf;
-                        if (ctd.Equals("")) ctd = "否"; 
-                        live.lzs = ctd;
+                        live.roomid = roomid;
+                        if (lzs.Equals("")) lzs = "否"; 
+                        live.lzs = lzs;
                         live.Show();
 
 
