@@ -125,7 +125,7 @@ namespace JalviNo
             this.pt_start.SizeMode = PictureBoxSizeMode.AutoSize;
             this.pt_start.TabIndex = 7;
             this.pt_start.TabStop = false;
-            this.pt_start.Click += new EventHandler(this.pictureBox5_Click);
+            this.pt_start.Click += new EventHandler(this.pt_start_Click);
             // 
             // pt_end
             // 
@@ -138,7 +138,7 @@ namespace JalviNo
             this.pt_end.SizeMode = PictureBoxSizeMode.AutoSize;
             this.pt_end.TabIndex = 8;
             this.pt_end.TabStop = false;
-            this.pt_end.Click += new EventHandler(this.pictureBox6_Click);
+            this.pt_end.Click += new EventHandler(this.pt_end_Click);
             // 
             // pt_return
             // 
@@ -151,7 +151,7 @@ namespace JalviNo
             this.pt_return.SizeMode = PictureBoxSizeMode.AutoSize;
             this.pt_return.TabIndex = 9;
             this.pt_return.TabStop = false;
-            this.pt_return.Click += new EventHandler(this.pictureBox7_Click);
+            this.pt_return.Click += new EventHandler(this.pt_return_Click);
             // 
             // panel1
             // 
@@ -255,12 +255,12 @@ namespace JalviNo
             }
         }
 
-        private void pictureBox5_Click(object sender, EventArgs e)
+        private void pt_start_Click(object sender, EventArgs e)
         {
             zhibo();
         }
 
-        private void pictureBox6_Click(object sender, EventArgs e)
+        private void pt_end_Click(object sender, EventArgs e)
         {
             timer1.Stop();
             pt_start.Enabled = true;
@@ -284,7 +284,7 @@ namespace JalviNo
 
         }
         //关闭
-        private void pictureBox7_Click(object sender, EventArgs e)
+        private void pt_return_Click(object sender, EventArgs e)
         {
 
             try

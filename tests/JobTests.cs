@@ -111,7 +111,7 @@ public class JobTests
         Assert.Same(live, regionals.live);
         Assert.True(regionals.lz);
         Assert.True(shot.IsDisposed);
-        Call(regionals, typeof(Regionals), "pictureBox7_Click", null, EventArgs.Empty);
+        Call(regionals, typeof(Regionals), "pt_return_Click", null, EventArgs.Empty);
         Assert.True(regionals.IsDisposed);
         Assert.Equal(FormWindowState.Normal, live.WindowState);
         Assert.Contains("1001", live.Controls["label2"].Text);
@@ -129,14 +129,14 @@ public class JobTests
         string flv = dir + (Directory.GetFiles(dir).Length + 1) + ".flv";
         regionals.zhibo();
         Thread.Sleep(3000);
-        Call(regionals, typeof(Regionals), "pictureBox6_Click", null, EventArgs.Empty);
+        Call(regionals, typeof(Regionals), "pt_end_Click", null, EventArgs.Empty);
         Assert.True(new FileInfo(flv).Length > 0);
         string second = dir + (Directory.GetFiles(dir).Length + 1) + ".flv";
         regionals.zhibo();
         Thread.Sleep(2000);
-        Call(regionals, typeof(Regionals), "pictureBox6_Click", null, EventArgs.Empty);
+        Call(regionals, typeof(Regionals), "pt_end_Click", null, EventArgs.Empty);
         Assert.True(File.Exists(second));
-        Call(regionals, typeof(Regionals), "pictureBox7_Click", null, EventArgs.Empty);
+        Call(regionals, typeof(Regionals), "pt_return_Click", null, EventArgs.Empty);
         Assert.True(regionals.IsDisposed);
         Assert.True(Opened<Desktop>().Visible);
         Assert.NotSame(desktop, Opened<Desktop>());
