@@ -230,8 +230,8 @@ namespace JalviNo
 
             this.TransparencyKey = Color.White;
 
-            from2.Close();
-            from2.Dispose();
+            screenshot.Close();
+            screenshot.Dispose();
         }
         public int x;
         public int y;
@@ -362,8 +362,8 @@ namespace JalviNo
             fulllive = main.shexiangtou(cmd);
         }
         public int i = 0;
-        public bool aa = true;
-        public Screenshot from2;
+        public bool hideCorners = true;
+        public Screenshot screenshot;
         private void timer1_Tick(object sender, EventArgs e)
         {
             //用当前时间-beginTime时间,得出的就是一个时间间隔，并把这个值格式化为字符串赋值给time
@@ -373,13 +373,13 @@ namespace JalviNo
 
         private void timer2_Tick(object sender, EventArgs e)
         {
-            if (aa)
+            if (hideCorners)
             {
                 pictureBox1.Hide();
                 pictureBox2.Hide();
                 pictureBox3.Hide();
                 pictureBox4.Hide();
-                aa = false;
+                hideCorners = false;
                 i = 0;
             }
             else
@@ -391,12 +391,12 @@ namespace JalviNo
 
                 if (i == 6)
                 {
-                    aa = true;
+                    hideCorners = true;
                 }
                 else
                 {
                     i++;
-                    aa = false;
+                    hideCorners = false;
                 }
             }
         }

@@ -80,7 +80,7 @@ namespace JalviNo
             regionals.y = rect.Y + Top;
             regionals.width = rect.Width;
             regionals.height = rect.Height;
-            regionals.from2 = this;
+            regionals.screenshot = this;
             regionals.winname = winname;
             regionals.live = live;
             regionals.roomid = roomid;
